@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using UnityEngine.UI;
 
 /// <summary>

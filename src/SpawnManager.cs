@@ -130,7 +130,7 @@ public class SpawnManager : MonoBehaviour {
             {
                 random++;   //not the same anymore!
                 _numSameBullets = 0;
-                _lastBullet = random;
+                _lastBullet = random % 4;
             }
         }
         else
