@@ -24,7 +24,9 @@ public static class Scene
         GameObject ball = Make("Ball", null);
         ball.tag = "Bullet";
         ball.AddComponent<Renderer>();
-        Set(ball.AddComponent<BulletScript>(), "_materials", colours);
+        BulletScript bullet = ball.AddComponent<BulletScript>();
+        Set(bullet, "_materials", colours);
+        Set(bullet, "_splatPrefab", doSplat);
         Engine.Prefab(burst);
         Engine.Prefab(splat);
         Engine.Prefab(ball);

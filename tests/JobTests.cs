@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>One test a job, run from the start's commands.</summary>
@@ -33,6 +34,69 @@ public class JobTests : SceneTests
         Assert.Single(GameObject.FindGameObjectsWithTag("Bullet"));
         Run("call GameState GameState.UnpauseGame", "wait 0.2");
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Bullet").Length);
+    }
+
+    [Fact]
+    public void TheCannonShowsTheOldestIncomingBallsColour()
+    {
+        Run("set GameState GameState._baseSpawnFrequency 0.5", "set GameState GameState.gameMode WHEEL", NewRun, "wait 0.6");
+        Assert.Equal("[CannonBody, Yellow]", Run("get Cannon Renderer.materials").Trim());
+        GameObject.FindGameObjectsWithTag("Bullet")[1].GetComponent<BulletScript>().AssignBulletType(BulletType.BLUE);
+        Run("wait 0.45");
+        Assert.Equal("[CannonBody, Blue]", Run("get Cannon Renderer.materials").Trim());
+        Run("wait 3");
+        Assert.True(State.isGameOver);
+        Assert.Equal("0", Run("get Cannon BulletTracker._incomingBullets.Count").Trim());
+        Run("call GameState GameState.NewGame");
+        Assert.Equal("[CannonBody, CannonStart]", Run("get Cannon Renderer.materials").Trim());
+    }
+
+    [Fact]
+    public void ABallInABasketOfItsColourScoresAndSplats()
+    {
+        Run(NewRun, "mouse down 801 557", "wait 1.6");
+        Assert.Equal(1, State.score);
+        Assert.Equal("Yellow", Object.FindObjectOfType<DoSplat>().matBall.name);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Bullet"));
+    }
+
+    [Fact]
+    public void InExplodeTheBasketGoesWithAnExtraBurst()
+    {
+        string output = Run("set GameState GameState.gameMode EXPLODE", NewRun, Clockwise33, "wait 1.6");
+        Assert.Equal(1, State.score);
+        Assert.Contains("BasketExplode plays", output);
+        Assert.True(Find("Basket1").GetComponent<BasketScript>().isHidden);
+        Assert.False(Find("Segment1").activeSelf);
+    }
+
+    [Fact]
+    public void ABallOnAnotherColourEndsTheRun()
+    {
+        Run("set GameState GameState.gameMode WHEEL", NewRun, "set GameState GameState.score 2");
+        Find("Segment3").SetActive(false);
+        Assert.Contains("Handheld: vibrate", Run("wait 1.6"));
+        Assert.True(State.isGameOver && State.isPaused);
+        Assert.Equal(2, State.highScore);
+        Run("wait 0.3");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Bullet"));
+        Assert.False(Find("GameOverPanel").activeSelf);
+        Run("wait 1.8");
+        Assert.True(Find("GameOverPanel").activeSelf);
+        Assert.True(Find("Segment3").activeSelf);
+        Assert.False(Find("PlayButton").GetComponent<Button>().enabled);
+    }
+
+    [Fact]
+    public void ARunContinuesOnce()
+    {
+        Run("set GameState GameState.gameMode WHEEL", NewRun, "wait 3.6", "call ContinueButton Button.onClick.Invoke", "wait 0.9");
+        Assert.True(State.isPaused);
+        Run("wait 0.2");
+        Assert.False(State.isPaused);
+        Run("wait 4");
+        Assert.True(Find("GameOverPanel").activeSelf);
+        Assert.False(Find("ContinueButton").activeSelf);
     }
 
     [Fact]
