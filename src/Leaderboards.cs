@@ -27,7 +27,6 @@ public class Leaderboards : MonoBehaviour
     public void GetLeadID()
     {
         string output = string.Empty;
-        // EXPLODE has no case, so it leaves the id empty.
         switch (GameState.GetInstance().gameMode)
         {
             case GameMode.CLASSIC:
@@ -41,6 +40,9 @@ public class Leaderboards : MonoBehaviour
                 break;
             case GameMode.COUNTERCLOCKWISE:
                 output = "YOUR_COUNTERCLOCKWISE_LEADERBOARD_ID";
+                break;
+            case GameMode.EXPLODE:
+                output = "YOUR_EXPLODE_LEADERBOARD_ID";
                 break;
         }
         currentLeaderboardId = output;

@@ -195,11 +195,11 @@ public class JobTests : SceneTests
         PlayerPrefs.path = prefs;
         Scene.Build();
         Assert.Equal(7, State.highScore);
-        Run("set GameState GameState.gameMode WHEEL", "set GameState GameState.score 5", "call Leaderboards Leaderboards.UploadCurrentScore",
+        Run("set GameState GameState.gameMode EXPLODE", "set GameState GameState.score 5", "call Leaderboards Leaderboards.UploadCurrentScore",
             "set GameState GameState.score 2", "call Leaderboards Leaderboards.UploadCurrentScore");
-        Assert.Equal(5, PlayerPrefs.GetInt("YOUR_WHEEL_LEADERBOARD_ID"));
+        Assert.Equal(5, PlayerPrefs.GetInt("YOUR_EXPLODE_LEADERBOARD_ID"));
         Assert.Equal(7, PlayerPrefs.GetInt("YOUR_CLASSIC_LEADERBOARD_ID"));
-        Assert.Contains("Leaderboard YOUR_WHEEL_LEADERBOARD_ID: best 5", Run("call Leaderboards Leaderboards.ShowCurrentLeaderboard"));
-        Assert.Equal("Leaderboard YOUR_WHEEL_LEADERBOARD_ID: best 5", Run("call Leaderboards Leaderboards.showAllLeaderboards").Trim());
+        Assert.Contains("Leaderboard YOUR_EXPLODE_LEADERBOARD_ID: best 5", Run("call Leaderboards Leaderboards.ShowCurrentLeaderboard"));
+        Assert.Equal("Leaderboard YOUR_EXPLODE_LEADERBOARD_ID: best 5", Run("call Leaderboards Leaderboards.showAllLeaderboards").Trim());
     }
 }
