@@ -21,14 +21,13 @@ namespace UnityEngine
         internal static bool loaded;
 
         /// Takes an object and its children out of the scene, to be used as a prefab.
-        public static T Prefab<T>(T go) where T : GameObject
+        public static void Prefab(GameObject go)
         {
             objects.Remove(go);
             foreach (Transform child in go.transform)
             {
                 Prefab(child.gameObject);
             }
-            return go;
         }
 
         public static void Clear()

@@ -19,11 +19,7 @@ namespace GooglePlayGames
         public ILocalUser localUser => this;
 
         /// Makes a new platform the active one, with nobody signed in yet.
-        public static PlayGamesPlatform Activate()
-        {
-            Social.Active = Instance = new PlayGamesPlatform();
-            return Instance;
-        }
+        public static void Activate() => Social.Active = Instance = new PlayGamesPlatform();
 
         public void Authenticate(Action<bool> callback)
         {
