@@ -80,10 +80,10 @@ public class BulletScript : MonoBehaviour
     {
         // The flight's yaw turned into the wheel's frame, as TurretController does.
         BasketScript basket = _wheel.GetBasketAt((180 - _yaw) % 360);
-        bool ownColour = gameState.gameMode == GameMode.CLASSIC
-            ? basket && basket.GetComponent<Renderer>().sharedMaterial == _materials[(int)_type]
-            : _wheel.GetWheelColor() == _type;
-        if (!ownColour || !basket || basket.isHidden)
+        bool ownColour = basket && !basket.isHidden && (gameState.gameMode == GameMode.CLASSIC
+            ? basket.GetComponent<Renderer>().sharedMaterial == _materials[(int)_type]
+            : _wheel.GetWheelColor() == _type);
+        if (!ownColour)
         {
             gameState.GameOver();
             return;
