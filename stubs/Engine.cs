@@ -123,9 +123,19 @@ namespace UnityEngine
             }
         }
 
-        /// The fields the engine's serializer keeps: public or [SerializeField], and the stand-ins' own state.
-        internal static IEnumerable<FieldInfo> Serialized(Type t, bool withStandInState) => t.GetFields(Members).Where(f => !f.IsDefined(typeof(NonSerializedAttribute))
-            && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || withStandInState && t.Assembly == typeof(Engine).Assembly));
+        /// The fields of a component type, up to Component, that the engine's serializer keeps: public or
+        /// [SerializeField], and the stand-ins' own state.
+        internal static IEnumerable<FieldInfo> Serialized(Type type, bool withStandInState)
+        {
+            for (Type t = type; t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Members).Where(f => !f.IsDefined(typeof(NonSerializedAttribute))
+                    && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || withStandInState && t.Assembly == typeof(Engine).Assembly)))
+                {
+                    yield return f;
+                }
+            }
+        }
 
         private static bool Running(Behaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 

@@ -46,12 +46,9 @@ namespace UnityEngine
             GameObject clone = Clone(source, null, map, position - source.transform.position);
             foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
             {
-                for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in Engine.Serialized(pair.Key.GetType(), true))
                 {
-                    foreach (FieldInfo f in Engine.Serialized(t, true))
-                    {
-                        f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
-                    }
+                    f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
                 }
             }
             clone.name = source.name + "(Clone)";
@@ -138,12 +135,9 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             T c = Add(new T());
-            for (Type t = typeof(T); t != typeof(Component); t = t.BaseType)
+            foreach (FieldInfo f in Engine.Serialized(typeof(T), false).Where(f => f.GetValue(c) == null && Attribute.IsDefined(f.FieldType, typeof(SerializableAttribute))))
             {
-                foreach (FieldInfo f in Engine.Serialized(t, false).Where(f => f.GetValue(c) == null && Attribute.IsDefined(f.FieldType, typeof(SerializableAttribute))))
-                {
-                    f.SetValue(c, f.FieldType.GetConstructor(Type.EmptyTypes)?.Invoke(null));
-                }
+                f.SetValue(c, f.FieldType.GetConstructor(Type.EmptyTypes)?.Invoke(null));
             }
             return c;
         }
