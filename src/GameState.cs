@@ -288,10 +288,10 @@ public class GameState : MonoBehaviour {
         else
         {
             _instance = this;
-            _allowSFX = PlayerPrefs.GetInt("SFXEnabled", true ? 1 : 0) == 0 ? false : true;
-            _allowMusic = PlayerPrefs.GetInt("MusicEnabled", true ? 1 : 0) == 0 ? false : true;
+            _allowSFX = PlayerPrefs.GetInt("SFXEnabled", 1) != 0;
+            _allowMusic = PlayerPrefs.GetInt("MusicEnabled", 1) != 0;
             // Every setting defaults to on when nothing is stored.
-            _allowVibration = PlayerPrefs.GetInt("VibrationEnabled", true ? 1 : 0) == 0 ? false : true;
+            _allowVibration = PlayerPrefs.GetInt("VibrationEnabled", 1) != 0;
 
 
             _audioController = this.gameObject.GetComponent<AudioController>();
