@@ -80,8 +80,7 @@ public class Leaderboards : MonoBehaviour
     {
         GetLeadID();
         int currentScore = GameState.GetInstance().score;
-        long score = currentScore;
-        Social.ReportScore(score, currentLeaderboardId, (bool result) =>
+        Social.ReportScore(currentScore, currentLeaderboardId, (bool result) =>
         {
             HighScoreCheck(result);
         });
