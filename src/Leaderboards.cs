@@ -61,10 +61,6 @@ public class Leaderboards : MonoBehaviour
                     GetLeadID();
                     getHighestScoreOfCurrentGame();
                 }
-                else
-                {
-                }
-                return;
             }
             );
         }
